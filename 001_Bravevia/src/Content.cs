@@ -1,0 +1,42 @@
+using System;
+using System.Data;
+
+namespace Bravevia
+{
+    public static class Content
+    {
+        public static DataTable GetData(string connectionString, Guid dataId)
+        {
+            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            {
+                // The adapter's default connection string is replaced on every call, so each
+                // operation runs against the database the caller names.
+                that.Connection.ConnectionString = connectionString;
+
+                return that.GetData(dataId);
+            }
+        }
+
+        public static void Insert(string connectionString, Guid dataId, string data)
+        {
+            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            {
+                that.Connection.ConnectionString = connectionString;
+
+                that.Insert(dataId, data);
+            }
+        }
+
+        public static void Update(string connectionString, Guid dataId, string data)
+        {
+            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            {
+                that.Connection.ConnectionString = connectionString;
+
+                // Update takes the content first and the id second, the reverse of Insert's
+                // argument order.
+                that.Update(data, dataId);
+            }
+        }
+    }
+}

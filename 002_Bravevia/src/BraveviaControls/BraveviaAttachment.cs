@@ -1,0 +1,107 @@
+namespace BraveviaControls
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.Specialized;
+    using System.Windows.Forms;
+
+    using Bravevia;
+    public partial class BraveviaAttachment: UserControl
+    {
+        public override string Text
+        {
+            get
+            {
+                return this.GetValues();
+            }
+
+            set
+            {
+                this.SetValue(value);
+            }
+        }
+
+        public System.Windows.Forms.ListView Attachments
+        {
+            get
+            {
+                return this.listView1;
+            }
+        }
+
+        private string GetValues()
+        {
+            System.Collections.Specialized.NameValueCollection nameValues = new NameValueCollection();
+            string serializedValues;
+
+            foreach (ListViewItem item in listView1.Items)
+            {
+                nameValues.Add(item.Tag.ToString(), item.Text);
+            }
+
+            serializedValues = Bravevia.Converters.SerializeObject(nameValues);
+
+            return serializedValues;
+        }
+
+        private void SetValue(string serializedValues)
+        {
+            System.Collections.Specialized.NameValueCollection nameValues = new NameValueCollection();
+            nameValues = Bravevia.Converters.DeserializeObject(serializedValues);
+            ListViewItem tmpItem;
+
+            for (int i = 0; i < nameValues.Count; i++)
+            {
+                tmpItem = this.listView1.Items.Add(nameValues.Get(i));
+                tmpItem.Tag = new Guid(nameValues.GetKey(i));
+            }
+        }
+
+        public System.Windows.Forms.ListView.SelectedListViewItemCollection SelectedItems
+        {
+            get
+            {
+                return this.listView1.SelectedItems;
+            }
+        }
+
+        public System.Windows.Forms.ListView.ListViewItemCollection Items
+        {
+            get
+            {
+                return listView1.Items;
+            }
+        }
+
+        public BraveviaAttachment()
+        {
+            InitializeComponent();
+        }
+
+        public void Add(string name, Guid tag)
+        {
+            ListViewItem item = this.listView1.Items.Add(name);
+            item.Tag = tag;
+            item.ImageIndex = 0;
+        }
+
+        public void Remove()
+        {
+            foreach (ListViewItem item in this.listView1.Items)
+            {
+                item.Remove();
+            }
+        }
+
+        public void Remove(string attachmentName)
+        {
+            foreach (ListViewItem item in this.listView1.Items)
+            {
+                if (item.Text == attachmentName)
+                {
+                    item.Remove();
+                }
+            }
+        }
+    }
+}
