@@ -354,9 +354,10 @@ namespace Bravevia
         /// </summary>
         private void GetFiles()
         {
-            // Existing entries are cleared first because GetFiles is called again after each
-            // insert and would otherwise list files twice.
+            // Existing entries and rows are cleared first because GetFiles is called again after
+            // each insert and delete, and would otherwise list files twice or list deleted ones.
             contentTextBox.RemoveAttachments("Attachment");
+            this.userDataSet.File.Clear();
             this.userDataSet.File.Merge(this.dataAccess.GetFiles(this.dataId));
 
             foreach (UserDataSet.FileRow fileRow in this.userDataSet.File.Rows)
@@ -380,8 +381,9 @@ namespace Bravevia
                     // not parse as a Guid throws FormatException.
                     Guid fileId = new Guid(item.Tag.ToString());
                     this.dataAccess.DeleteFile(fileId);            
-                    contentTextBox.RemoveAttachments("Attachment");
                 }
+                // The list is rebuilt from the store, so the remaining files stay listed.
+                this.GetFiles();
             }
         }
 

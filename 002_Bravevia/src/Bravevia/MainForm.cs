@@ -105,6 +105,8 @@ namespace Bravevia {
         /// </summary>
         private void LoadFolders() {
             folderTree.Nodes.Clear();
+            // The table is emptied first, so a folder deleted from the database leaves the tree.
+            userDataSet.Folder.Clear();
             userDataSet.Merge(dataAccess.GetFolders(Guid.Empty, keyName));
             folderTree.Nodes.Add("BraveVia");
             // The root node carries Guid.Empty, the same value folderId starts with. The root
@@ -275,6 +277,7 @@ namespace Bravevia {
         /// Load the templates
         /// </summary>
         private void LoadTemplates() {
+            userDataSet.Template.Clear();
             userDataSet.Merge(dataAccess.GetTemplates());
         }
         #endregion
@@ -650,6 +653,7 @@ namespace Bravevia {
         private void templateEditorToolStripMenuItem_Click(object sender, EventArgs e) {
             TemplateForm form = new TemplateForm(key, vector, connectionString);
             form.ShowDialog();
+            if (braveviaEnabled) LoadTemplates();
         }
 
         public void RefreshRecordList() {

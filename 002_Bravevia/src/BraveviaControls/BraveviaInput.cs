@@ -1,0 +1,240 @@
+namespace BraveviaControls
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.Specialized;
+    using System.Drawing;
+    using System.Globalization;
+    using System.Windows.Forms;
+
+    using Bravevia;
+
+    /// <summary>
+    /// The record editor's field area: panels of captioned fields drawn from a template, whose
+    /// values travel together as one serialized string in Text.
+    /// </summary>
+    public class BraveviaInput : UserControl
+    {
+        private readonly List<TableLayoutPanel> panels = new List<TableLayoutPanel>();
+        private readonly List<KeyValuePair<string, Control>> fields = new List<KeyValuePair<string, Control>>();
+        private ComboBox workflow;
+        private int panelCount;
+
+        /// <summary>
+        /// Setting it clears every field and lays out that many empty panels side by side.
+        /// </summary>
+        public int Panels
+        {
+            get
+            {
+                return this.panelCount;
+            }
+
+            set
+            {
+                this.panelCount = value;
+                this.Controls.Clear();
+                this.panels.Clear();
+                this.fields.Clear();
+                this.workflow = null;
+                for (int i = 0; i < value; i++)
+                {
+                    TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1, AutoScroll = true };
+                    panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+                    this.panels.Add(panel);
+                    this.Controls.Add(panel);
+                }
+                this.LayoutPanels();
+            }
+        }
+
+        /// <summary>
+        /// Every field's value, serialized by field key.
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                NameValueCollection values = new NameValueCollection();
+                foreach (KeyValuePair<string, Control> field in this.fields)
+                {
+                    if (field.Value is Label) continue;
+                    DateTimePicker date = field.Value as DateTimePicker;
+                    values.Add(field.Key, date != null ? date.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : field.Value.Text);
+                }
+                return Converters.SerializeObject(values);
+            }
+
+            set
+            {
+                NameValueCollection values = Converters.DeserializeObject(value);
+                foreach (KeyValuePair<string, Control> field in this.fields)
+                {
+                    string text = values[field.Key];
+                    if (text == null || field.Value is Label) continue;
+                    DateTimePicker date = field.Value as DateTimePicker;
+                    ComboBox list = field.Value as ComboBox;
+                    DateTime day;
+                    if (date != null && DateTime.TryParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
+                    {
+                        date.Value = day;
+                    }
+                    else if (list != null)
+                    {
+                        list.SelectedItem = text;
+                    }
+                    else if (date == null)
+                    {
+                        field.Value.Text = text;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The workflow field's current state, empty when the template has none.
+        /// </summary>
+        public string Status
+        {
+            get
+            {
+                return this.workflow == null ? string.Empty : this.workflow.Text;
+            }
+        }
+
+        public void AddFillBoxControl(string key)
+        {
+            this.AddField(key, new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true }, true);
+        }
+
+        public void AddBoxControl(string key)
+        {
+            this.AddField(key, new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true, Height = 80 }, false);
+        }
+
+        public void AddCommentControl(string key)
+        {
+            this.AddField(key, null, false);
+        }
+
+        public void AddLineControl(string key)
+        {
+            this.AddField(key, new TextBox(), false);
+        }
+
+        public void AddNumberControl(string key)
+        {
+            TextBox number = new TextBox();
+            number.KeyPress += NumberKeyPress;
+            this.AddField(key, number, false);
+        }
+
+        public void AddListControl(string key, string argument)
+        {
+            this.AddField(key, List(argument), false);
+        }
+
+        public void AddWorkflowControl(string key, string argument)
+        {
+            this.workflow = List(argument);
+            this.AddField(key, this.workflow, false);
+        }
+
+        public void AddDateControl(string key)
+        {
+            this.AddField(key, new DateTimePicker { Format = DateTimePickerFormat.Short }, false);
+        }
+
+        public void AddAttachmentControl(string key)
+        {
+            this.AddField(key, new BraveviaAttachment(), false);
+        }
+
+        public void AddAttachment(string field, string fileName, Guid fileId)
+        {
+            BraveviaAttachment attachment = this.Attachment(field);
+            if (attachment != null)
+            {
+                attachment.Add(fileName, fileId);
+            }
+        }
+
+        public void RemoveAttachments(string field)
+        {
+            BraveviaAttachment attachment = this.Attachment(field);
+            if (attachment != null)
+            {
+                attachment.Remove();
+            }
+        }
+
+        public ListView.SelectedListViewItemCollection SelectedAttachments(string field)
+        {
+            BraveviaAttachment attachment = this.Attachment(field);
+            return attachment != null ? attachment.SelectedItems : new ListView().SelectedItems;
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            this.LayoutPanels();
+        }
+
+        private BraveviaAttachment Attachment(string field)
+        {
+            foreach (KeyValuePair<string, Control> pair in this.fields)
+            {
+                if (pair.Key == field && pair.Value is BraveviaAttachment) return (BraveviaAttachment)pair.Value;
+            }
+            return null;
+        }
+
+        private static ComboBox List(string argument)
+        {
+            ComboBox list = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            foreach (string item in argument.Split(','))
+            {
+                list.Items.Add(item.Trim());
+            }
+            if (list.Items.Count != 0) list.SelectedIndex = 0;
+            return list;
+        }
+
+        private static void NumberKeyPress(object sender, KeyPressEventArgs e)
+        {
+            e.Handled = !(char.IsDigit(e.KeyChar) || char.IsControl(e.KeyChar) || "-.,".IndexOf(e.KeyChar) >= 0);
+        }
+
+        /// <summary>
+        /// Adds the caption and, below it, the input, to the panel whose turn it is; a comment is
+        /// its caption alone, and a fill box takes the room that remains.
+        /// </summary>
+        private void AddField(string key, Control input, bool fill)
+        {
+            TableLayoutPanel panel = this.panels[this.fields.Count % this.panels.Count];
+            Label caption = new Label { Text = key, AutoSize = true, Margin = new Padding(3, 6, 3, 0) };
+            panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            panel.Controls.Add(caption, 0, panel.RowStyles.Count - 1);
+            if (input == null)
+            {
+                this.fields.Add(new KeyValuePair<string, Control>(key, caption));
+                return;
+            }
+            input.Name = key;
+            input.Dock = DockStyle.Fill;
+            panel.RowStyles.Add(fill ? new RowStyle(SizeType.Percent, 100F) : new RowStyle(SizeType.AutoSize));
+            panel.Controls.Add(input, 0, panel.RowStyles.Count - 1);
+            panel.RowCount = panel.RowStyles.Count;
+            this.fields.Add(new KeyValuePair<string, Control>(key, input));
+        }
+
+        private void LayoutPanels()
+        {
+            int width = this.panels.Count == 0 ? 0 : this.ClientSize.Width / this.panels.Count;
+            for (int i = 0; i < this.panels.Count; i++)
+            {
+                this.panels[i].Bounds = new Rectangle(i * width, 0, width, this.ClientSize.Height);
+            }
+        }
+    }
+}
