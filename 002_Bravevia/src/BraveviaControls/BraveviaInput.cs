@@ -15,7 +15,8 @@ namespace BraveviaControls
     /// </summary>
     public class BraveviaInput : UserControl
     {
-        private readonly List<TableLayoutPanel> panels = new List<TableLayoutPanel>();
+        private readonly List<Panel> panels = new List<Panel>();
+        private readonly List<Control> fillBoxes = new List<Control>();
         private readonly List<KeyValuePair<string, Control>> fields = new List<KeyValuePair<string, Control>>();
         private ComboBox workflow;
         private int panelCount;
@@ -36,11 +37,11 @@ namespace BraveviaControls
                 this.Controls.Clear();
                 this.panels.Clear();
                 this.fields.Clear();
+                this.fillBoxes.Clear();
                 this.workflow = null;
                 for (int i = 0; i < value; i++)
                 {
-                    TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1, AutoScroll = true };
-                    panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+                    Panel panel = new Panel { AutoScroll = true };
                     this.panels.Add(panel);
                     this.Controls.Add(panel);
                 }
@@ -207,33 +208,50 @@ namespace BraveviaControls
 
         /// <summary>
         /// Adds the caption and, below it, the input, to the panel whose turn it is; a comment is
-        /// its caption alone, and a fill box takes the room that remains.
+        /// its caption alone.
         /// </summary>
         private void AddField(string key, Control input, bool fill)
         {
-            TableLayoutPanel panel = this.panels[this.fields.Count % this.panels.Count];
-            Label caption = new Label { Text = key, AutoSize = true, Margin = new Padding(3, 6, 3, 0) };
-            panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            panel.Controls.Add(caption, 0, panel.RowStyles.Count - 1);
-            if (input == null)
+            Panel panel = this.panels[this.fields.Count % this.panels.Count];
+            Label caption = new Label { Text = key, AutoSize = true };
+            panel.Controls.Add(caption);
+            if (input != null)
             {
-                this.fields.Add(new KeyValuePair<string, Control>(key, caption));
-                return;
+                input.Name = key;
+                panel.Controls.Add(input);
+                if (fill) this.fillBoxes.Add(input);
             }
-            input.Name = key;
-            input.Dock = DockStyle.Fill;
-            panel.RowStyles.Add(fill ? new RowStyle(SizeType.Percent, 100F) : new RowStyle(SizeType.AutoSize));
-            panel.Controls.Add(input, 0, panel.RowStyles.Count - 1);
-            panel.RowCount = panel.RowStyles.Count;
-            this.fields.Add(new KeyValuePair<string, Control>(key, input));
+            this.fields.Add(new KeyValuePair<string, Control>(key, input ?? caption));
+            this.LayoutPanels();
         }
 
+        /// <summary>
+        /// Places the panels side by side and each panel's fields one under the other; fill boxes
+        /// share the height that remains, at least 120 pixels each.
+        /// </summary>
         private void LayoutPanels()
         {
             int width = this.panels.Count == 0 ? 0 : this.ClientSize.Width / this.panels.Count;
             for (int i = 0; i < this.panels.Count; i++)
             {
-                this.panels[i].Bounds = new Rectangle(i * width, 0, width, this.ClientSize.Height);
+                Panel panel = this.panels[i];
+                panel.Bounds = new Rectangle(i * width, 0, width, this.ClientSize.Height);
+                int used = 0;
+                int fills = 0;
+                foreach (Control control in panel.Controls)
+                {
+                    if (this.fillBoxes.Contains(control)) fills++;
+                    else used += control.Height + 6;
+                }
+                int fillHeight = fills == 0 ? 0 : Math.Max(120, (panel.ClientSize.Height - used - 6 * fills) / fills);
+                int y = 3 + panel.AutoScrollPosition.Y;
+                int inner = width - SystemInformation.VerticalScrollBarWidth - 6;
+                foreach (Control control in panel.Controls)
+                {
+                    bool label = control is Label;
+                    control.SetBounds(3, y, label ? control.Width : inner, this.fillBoxes.Contains(control) ? fillHeight : control.Height);
+                    y += control.Height + (label ? 2 : 8);
+                }
             }
         }
     }
