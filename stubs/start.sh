@@ -1,7 +1,7 @@
 #!/bin/bash
 # Starts Bravevia here with its stand-ins: the SQL Server stand-in on 127.0.0.1:1433 (unless one
 # already listens there), the USB key folder stubs/usbkey (or $BRAVEVIA_KEYDRIVE) as KeyDrive,
-# and the help viewer stand-in. Arguments go to Bravevia (a web service address, if any).
+# the help viewer stand-in and the Open With stand-in (stubs/bin). Arguments go to Bravevia (a web service address, if any).
 root=$(cd "$(dirname "$0")/.." && pwd)
 bin=$root/002_Bravevia/bin/Debug/net48
 data=${BRAVEVIA_DATA:-$HOME/.bravevia}
@@ -12,5 +12,5 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
 fi
 keydrive=${BRAVEVIA_KEYDRIVE:-$root/stubs/usbkey}
 sed -i '/name="KeyDrive"/{n;s#<value>.*</value>#<value>'"$keydrive"'</value>#}' "$bin/Bravevia.exe.config"
-export MONO_IOMAP=all MONO_HELP_VIEWER=$root/stubs/help-viewer.sh
+export MONO_IOMAP=all MONO_HELP_VIEWER=$root/stubs/help-viewer.sh PATH=$root/stubs/bin:$PATH
 exec mono "$bin/Bravevia.exe" "$@"
