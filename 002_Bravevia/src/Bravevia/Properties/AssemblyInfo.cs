@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 [assembly: AssemblyTitle("Bravevia")]
@@ -7,5 +8,6 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyProduct("Bravevia")]
 [assembly: AssemblyCopyright("Copyright © Bravevia")]
 [assembly: ComVisible(false)]
+[assembly: InternalsVisibleTo("Bravevia.Tests")]
 [assembly: AssemblyVersion("1.0.0.0")]
 [assembly: AssemblyFileVersion("1.0.0.0")]
