@@ -87,7 +87,8 @@ namespace BraveviaControls
 
         public void Remove()
         {
-            foreach (ListViewItem item in this.listView1.Items)
+            // A copy is enumerated: removing from the collection being enumerated skips items.
+            foreach (ListViewItem item in new System.Collections.ArrayList(this.listView1.Items))
             {
                 item.Remove();
             }
@@ -95,7 +96,7 @@ namespace BraveviaControls
 
         public void Remove(string attachmentName)
         {
-            foreach (ListViewItem item in this.listView1.Items)
+            foreach (ListViewItem item in new System.Collections.ArrayList(this.listView1.Items))
             {
                 if (item.Text == attachmentName)
                 {

@@ -213,7 +213,7 @@ namespace BraveviaControls
         private void AddField(string key, Control input, bool fill)
         {
             Panel panel = this.panels[this.fields.Count % this.panels.Count];
-            Label caption = new Label { Text = key, AutoSize = true };
+            Label caption = new Label { Text = key, AutoSize = true, Name = input == null ? key : string.Empty };
             panel.Controls.Add(caption);
             if (input != null)
             {
