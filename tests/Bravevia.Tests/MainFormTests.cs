@@ -97,5 +97,19 @@ namespace Bravevia.Tests
             Database.Call(form, "DeleteUserData", new object(), EventArgs.Empty);
             Assert.Empty(Listed());
         }
+
+        [Fact]
+        public void FindOpensTheRecordWithThatSequenceNumber()
+        {
+            Guid id = Guid.NewGuid();
+            dataAccess.InsertUserData(id, Converters.SerializeObject(new System.Collections.Specialized.NameValueCollection { { "Found", "" } }),
+                Guid.Empty, "found", "me", DateTime.Now, "me", DateTime.Now, 0, "Main", "Found", "");
+            int sequence = ((UserDataSet.UserDataRow)dataAccess.GetUserData(id).Rows[0]).Sequence;
+            Database.Field<ToolStripTextBox>(form, "FindTextBox").Text = sequence.ToString("0000");
+            Database.Call(form, "FindRecord", new object(), EventArgs.Empty);
+            KryptoformEditor editor = Application.OpenForms.OfType<KryptoformEditor>().Single(f => f.Text == "Found");
+            Assert.Equal("found", Database.Field<TextBox>(editor, "titleTextBox").Text);
+            editor.Close();
+        }
     }
 }

@@ -13,12 +13,19 @@ namespace Bravevia
         private readonly byte[] key;
         private readonly byte[] vector;
         private readonly string connectionString;
+        private readonly BraveviaServiceClient service;
 
         public DataAccess(byte[] key, byte[] vector, string connectionString)
         {
             this.key = key;
             this.vector = vector;
             this.connectionString = connectionString;
+            // A web address selects the Bravevia web service; anything else is a database.
+            if (connectionString.StartsWith("http://", StringComparison.OrdinalIgnoreCase)
+                || connectionString.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+            {
+                service = new BraveviaServiceClient { Url = connectionString };
+            }
         }
 
         private static T Typed<T>(DataTable table) where T : DataTable, new()
@@ -43,30 +50,30 @@ namespace Bravevia
 
         public DataTable GetUserData(Guid dataId)
         {
-            return Decrypted(UserData.GetDataBy(connectionString, dataId));
+            return Decrypted(UserDataGetDataBy(dataId));
         }
 
         public UserDataSet.UserDataDataTable GetUserData(Guid folderId, string keyCode, int archive)
         {
-            return Decrypted(UserData.GetData(connectionString, folderId, keyCode, archive));
+            return Decrypted(UserDataGetData(folderId, keyCode, archive));
         }
 
         public UserDataSet.UserDataDataTable GetDataBySequence(int sequence, string keyCode, int archive)
         {
-            return Decrypted(UserData.GetDataBySequence(connectionString, sequence, keyCode, archive));
+            return Decrypted(UserDataGetDataBySequence(sequence, keyCode, archive));
         }
 
         public void InsertUserData(Guid dataId, string template, Guid folderId, string title, string author, DateTime createdDate,
             string modifiedBy, DateTime modifiedDate, int archive, string keyCode, string templateName, string status)
         {
-            UserData.Insert(connectionString, dataId, template, folderId, AesDataSecurity.Encrypt(key, vector, title), author,
+            UserDataInsert(dataId, template, folderId, AesDataSecurity.Encrypt(key, vector, title), author,
                 createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
         }
 
         public void UpdateUserData(Guid dataId, string template, Guid folderId, string title, string author, DateTime createdDate,
             string modifiedBy, DateTime modifiedDate, int archive, string keyCode, string templateName, string status)
         {
-            UserData.Update(connectionString, dataId, template, folderId, AesDataSecurity.Encrypt(key, vector, title), author,
+            UserDataUpdate(dataId, template, folderId, AesDataSecurity.Encrypt(key, vector, title), author,
                 createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
         }
 
@@ -85,13 +92,13 @@ namespace Bravevia
         {
             Guid copyId = Guid.NewGuid();
             Store(dataId, copyId, folderId, 0);
-            foreach (DataRow content in Content.GetData(connectionString, dataId).Rows)
+            foreach (DataRow content in ContentGetData(dataId).Rows)
             {
-                Content.Insert(connectionString, copyId, (string)content["ContentData"]);
+                ContentInsert(copyId, (string)content["ContentData"]);
             }
-            foreach (DataRow file in File.GetData(connectionString, dataId).Rows)
+            foreach (DataRow file in FileGetData(dataId).Rows)
             {
-                File.Insert(connectionString, Guid.NewGuid(), copyId, (string)file["FileName"], (string)file["FileData"]);
+                FileInsert(Guid.NewGuid(), copyId, (string)file["FileName"], (string)file["FileData"]);
             }
         }
 
@@ -106,16 +113,16 @@ namespace Bravevia
         /// </summary>
         private void Store(Guid dataId, Guid targetId, Guid? folderId, int archive)
         {
-            foreach (UserDataSet.UserDataRow r in Typed<UserDataSet.UserDataDataTable>(UserData.GetDataBy(connectionString, dataId)).Rows)
+            foreach (UserDataSet.UserDataRow r in Typed<UserDataSet.UserDataDataTable>(UserDataGetDataBy(dataId)).Rows)
             {
                 if (targetId == dataId)
                 {
-                    UserData.Update(connectionString, dataId, r.Template, folderId ?? r.FolderId, r.Title, r.Author, r.CreatedDate,
+                    UserDataUpdate(dataId, r.Template, folderId ?? r.FolderId, r.Title, r.Author, r.CreatedDate,
                         r.ModifiedBy, r.ModifiedDate, archive, r.KeyCode, r.TemplateName, r.Status);
                 }
                 else
                 {
-                    UserData.Insert(connectionString, targetId, r.Template, folderId ?? r.FolderId, r.Title, r.Author, r.CreatedDate,
+                    UserDataInsert(targetId, r.Template, folderId ?? r.FolderId, r.Title, r.Author, r.CreatedDate,
                         r.ModifiedBy, r.ModifiedDate, archive, r.KeyCode, r.TemplateName, r.Status);
                 }
             }
@@ -127,7 +134,7 @@ namespace Bravevia
 
         public UserDataSet.ContentDataTable GetContent(Guid dataId)
         {
-            UserDataSet.ContentDataTable contents = Typed<UserDataSet.ContentDataTable>(Content.GetData(connectionString, dataId));
+            UserDataSet.ContentDataTable contents = Typed<UserDataSet.ContentDataTable>(ContentGetData(dataId));
             foreach (UserDataSet.ContentRow row in contents.Rows)
             {
                 row.ContentData = AesDataSecurity.Decrypt(key, vector, row.ContentData);
@@ -138,12 +145,12 @@ namespace Bravevia
 
         public void InsertContent(Guid dataId, string text)
         {
-            Content.Insert(connectionString, dataId, AesDataSecurity.Encrypt(key, vector, text));
+            ContentInsert(dataId, AesDataSecurity.Encrypt(key, vector, text));
         }
 
         public void UpdateContent(Guid dataId, string text)
         {
-            Content.Update(connectionString, dataId, AesDataSecurity.Encrypt(key, vector, text));
+            ContentUpdate(dataId, AesDataSecurity.Encrypt(key, vector, text));
         }
 
         #endregion
@@ -155,7 +162,7 @@ namespace Bravevia
         /// </summary>
         public UserDataSet.FileDataTable GetFiles(Guid dataId)
         {
-            UserDataSet.FileDataTable files = Typed<UserDataSet.FileDataTable>(File.GetData(connectionString, dataId));
+            UserDataSet.FileDataTable files = Typed<UserDataSet.FileDataTable>(FileGetData(dataId));
             foreach (UserDataSet.FileRow row in files.Rows)
             {
                 row.FileData = AesDataSecurity.Decrypt(key, vector, row.FileData);
@@ -170,12 +177,12 @@ namespace Bravevia
         /// </summary>
         public void InsertFile(Guid dataId, string fileName, byte[] data)
         {
-            File.Insert(connectionString, Guid.NewGuid(), dataId, fileName, AesDataSecurity.Encrypt(key, vector, Convert.ToBase64String(data)));
+            FileInsert(Guid.NewGuid(), dataId, fileName, AesDataSecurity.Encrypt(key, vector, Convert.ToBase64String(data)));
         }
 
         public void DeleteFile(Guid fileId)
         {
-            File.Delete(connectionString, fileId);
+            FileDelete(fileId);
         }
 
         #endregion
@@ -184,42 +191,154 @@ namespace Bravevia
 
         public UserDataSet.FolderDataTable GetFolders(Guid workspaceId, string keyCode)
         {
-            return Typed<UserDataSet.FolderDataTable>(Folder.GetData(connectionString, workspaceId, keyCode));
+            return Typed<UserDataSet.FolderDataTable>(FolderGetData(workspaceId, keyCode));
         }
 
         public void InsertFolder(Guid folderId, Guid parentId, string name, Guid workspaceId, string keyCode)
         {
-            Folder.Insert(connectionString, folderId, workspaceId, name, parentId, keyCode);
+            FolderInsert(folderId, workspaceId, name, parentId, keyCode);
         }
 
         public void FolderUpdate(Guid folderId, Guid parentId, Guid workspaceId, string name, string keyCode)
         {
-            Folder.Update(connectionString, workspaceId, name, parentId, folderId, keyCode);
+            FolderUpdate(workspaceId, name, parentId, folderId, keyCode);
         }
 
         public void DeleteFolder(Guid folderId)
         {
-            Folder.Delete(connectionString, folderId);
+            FolderDelete(folderId);
         }
 
         public UserDataSet.TemplateDataTable GetTemplates()
         {
-            return Typed<UserDataSet.TemplateDataTable>(Template.Get(connectionString));
+            return Typed<UserDataSet.TemplateDataTable>(TemplateGet());
         }
 
         public void InsertTemplate(Guid id, string name, string definition)
         {
-            Template.Insert(connectionString, id, name, definition);
+            TemplateInsert(id, name, definition);
         }
 
         public void UpdateTemplate(Guid id, string name, string definition)
         {
-            Template.Update(connectionString, id, name, definition);
+            TemplateUpdate(id, name, definition);
         }
 
         public void DeleteTemplate(Guid id, string name)
         {
-            Template.Delete(connectionString, id, name);
+            TemplateDelete(id, name);
+        }
+
+        #endregion
+        #region Store calls: the web service when there is one, else the database
+
+        private DataTable UserDataGetData(Guid folderId, string keyCode, int archive)
+        {
+            return service != null ? service.UserDataGetData(folderId, keyCode, archive) : UserData.GetData(connectionString, folderId, keyCode, archive);
+        }
+
+        private DataTable UserDataGetDataBySequence(int sequence, string keyCode, int archive)
+        {
+            return service != null ? service.UserDataGetDataBySequence(sequence, keyCode, archive) : UserData.GetDataBySequence(connectionString, sequence, keyCode, archive);
+        }
+
+        private DataTable UserDataGetDataBy(Guid dataId)
+        {
+            return service != null ? service.UserDataGetDataBy(dataId) : UserData.GetDataBy(connectionString, dataId);
+        }
+
+        private void UserDataInsert(Guid dataId, string template, Guid folderId, string title, string author, DateTime createdDate,
+            string modifiedBy, DateTime modifiedDate, int archive, string keyCode, string templateName, string status)
+        {
+            if (service != null) service.UserDataInsert(dataId, template, folderId, title, author, createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
+            else UserData.Insert(connectionString, dataId, template, folderId, title, author, createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
+        }
+
+        private void UserDataUpdate(Guid dataId, string template, Guid folderId, string title, string author, DateTime createdDate,
+            string modifiedBy, DateTime modifiedDate, int archive, string keyCode, string templateName, string status)
+        {
+            if (service != null) service.UserDataUpdate(dataId, template, folderId, title, author, createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
+            else UserData.Update(connectionString, dataId, template, folderId, title, author, createdDate, modifiedBy, modifiedDate, archive, keyCode, templateName, status);
+        }
+
+        private DataTable ContentGetData(Guid dataId)
+        {
+            return service != null ? service.ContentGetData(dataId) : Content.GetData(connectionString, dataId);
+        }
+
+        private void ContentInsert(Guid dataId, string data)
+        {
+            if (service != null) service.ContentInsert(dataId, data);
+            else Content.Insert(connectionString, dataId, data);
+        }
+
+        private void ContentUpdate(Guid dataId, string data)
+        {
+            if (service != null) service.ContentUpdate(dataId, data);
+            else Content.Update(connectionString, dataId, data);
+        }
+
+        private DataTable FileGetData(Guid dataId)
+        {
+            return service != null ? service.FileGetData(dataId) : File.GetData(connectionString, dataId);
+        }
+
+        private void FileInsert(Guid fileId, Guid dataId, string fileName, string data)
+        {
+            if (service != null) service.FileInsert(fileId, dataId, fileName, data);
+            else File.Insert(connectionString, fileId, dataId, fileName, data);
+        }
+
+        private void FileDelete(Guid fileId)
+        {
+            if (service != null) service.FileDelete(fileId);
+            else File.Delete(connectionString, fileId);
+        }
+
+        private DataTable FolderGetData(Guid workspaceId, string keyCode)
+        {
+            return service != null ? service.FolderGetData(workspaceId, keyCode) : Folder.GetData(connectionString, workspaceId, keyCode);
+        }
+
+        private void FolderInsert(Guid pathId, Guid workspaceId, string folder, Guid parentId, string keyCode)
+        {
+            if (service != null) service.FolderInsert(pathId, workspaceId, folder, parentId, keyCode);
+            else Folder.Insert(connectionString, pathId, workspaceId, folder, parentId, keyCode);
+        }
+
+        private void FolderUpdate(Guid workspaceId, string folder, Guid parentId, Guid folderId, string keyCode)
+        {
+            if (service != null) service.FolderUpdate(workspaceId, folder, parentId, folderId, keyCode);
+            else Folder.Update(connectionString, workspaceId, folder, parentId, folderId, keyCode);
+        }
+
+        private void FolderDelete(Guid folderId)
+        {
+            if (service != null) service.FolderDelete(folderId);
+            else Folder.Delete(connectionString, folderId);
+        }
+
+        private DataTable TemplateGet()
+        {
+            return service != null ? service.TemplateGet() : Template.Get(connectionString);
+        }
+
+        private void TemplateInsert(Guid id, string name, string definition)
+        {
+            if (service != null) service.TemplateInsert(id, name, definition);
+            else Template.Insert(connectionString, id, name, definition);
+        }
+
+        private void TemplateUpdate(Guid id, string name, string definition)
+        {
+            if (service != null) service.TemplateUpdate(id, name, definition);
+            else Template.Update(connectionString, id, name, definition);
+        }
+
+        private void TemplateDelete(Guid id, string name)
+        {
+            if (service != null) service.TemplateDelete(id, name);
+            else Template.Delete(connectionString, id, name);
         }
 
         #endregion
