@@ -1323,6 +1323,7 @@ namespace Bravevia {
             // FindTextBox
             // 
             FindTextBox.Alignment = ToolStripItemAlignment.Right;
+            FindTextBox.TextBox.MinimumSize = new Size(100, 0); // Mono sizes the hosted box to its text
             FindTextBox.Name = "FindTextBox";
             FindTextBox.Size = new Size(100, 25);
             FindTextBox.ToolTipText = "Find record Id";
