@@ -2,6 +2,10 @@
 # Starts Bravevia here with its stand-ins: the SQL Server stand-in on 127.0.0.1:1433 (unless one
 # already listens there), the USB key folder stubs/usbkey (or $BRAVEVIA_KEYDRIVE) as KeyDrive,
 # the help viewer stand-in and the Open With stand-in (stubs/bin). Arguments go to Bravevia (a web service address, if any).
+# Without a display it runs itself under Xvfb.
+if [ -z "$DISPLAY" ]; then
+    exec xvfb-run -a bash "$0" "$@"
+fi
 root=$(cd "$(dirname "$0")/.." && pwd)
 bin=$root/002_Bravevia/bin/Debug/net48
 data=${BRAVEVIA_DATA:-$HOME/.bravevia}
