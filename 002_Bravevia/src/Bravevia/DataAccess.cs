@@ -35,32 +35,35 @@ namespace Bravevia
             return typed;
         }
 
-        private UserDataSet.UserDataDataTable Decrypted(DataTable table)
+        /// <summary>
+        /// The table as its typed table, with the given column decrypted.
+        /// </summary>
+        private T Decrypted<T>(DataTable table, string column) where T : DataTable, new()
         {
-            UserDataSet.UserDataDataTable records = Typed<UserDataSet.UserDataDataTable>(table);
-            foreach (UserDataSet.UserDataRow row in records.Rows)
+            T typed = Typed<T>(table);
+            foreach (DataRow row in typed.Rows)
             {
-                row.Title = AesDataSecurity.Decrypt(key, vector, row.Title);
+                row[column] = AesDataSecurity.Decrypt(key, vector, (string)row[column]);
             }
-            records.AcceptChanges();
-            return records;
+            typed.AcceptChanges();
+            return typed;
         }
 
         #region Records
 
         public DataTable GetUserData(Guid dataId)
         {
-            return Decrypted(UserDataGetDataBy(dataId));
+            return Decrypted<UserDataSet.UserDataDataTable>(UserDataGetDataBy(dataId), "Title");
         }
 
         public UserDataSet.UserDataDataTable GetUserData(Guid folderId, string keyCode, int archive)
         {
-            return Decrypted(UserDataGetData(folderId, keyCode, archive));
+            return Decrypted<UserDataSet.UserDataDataTable>(UserDataGetData(folderId, keyCode, archive), "Title");
         }
 
         public UserDataSet.UserDataDataTable GetDataBySequence(int sequence, string keyCode, int archive)
         {
-            return Decrypted(UserDataGetDataBySequence(sequence, keyCode, archive));
+            return Decrypted<UserDataSet.UserDataDataTable>(UserDataGetDataBySequence(sequence, keyCode, archive), "Title");
         }
 
         public void InsertUserData(Guid dataId, string template, Guid folderId, string title, string author, DateTime createdDate,
@@ -134,13 +137,7 @@ namespace Bravevia
 
         public UserDataSet.ContentDataTable GetContent(Guid dataId)
         {
-            UserDataSet.ContentDataTable contents = Typed<UserDataSet.ContentDataTable>(ContentGetData(dataId));
-            foreach (UserDataSet.ContentRow row in contents.Rows)
-            {
-                row.ContentData = AesDataSecurity.Decrypt(key, vector, row.ContentData);
-            }
-            contents.AcceptChanges();
-            return contents;
+            return Decrypted<UserDataSet.ContentDataTable>(ContentGetData(dataId), "ContentData");
         }
 
         public void InsertContent(Guid dataId, string text)
@@ -162,13 +159,7 @@ namespace Bravevia
         /// </summary>
         public UserDataSet.FileDataTable GetFiles(Guid dataId)
         {
-            UserDataSet.FileDataTable files = Typed<UserDataSet.FileDataTable>(FileGetData(dataId));
-            foreach (UserDataSet.FileRow row in files.Rows)
-            {
-                row.FileData = AesDataSecurity.Decrypt(key, vector, row.FileData);
-            }
-            files.AcceptChanges();
-            return files;
+            return Decrypted<UserDataSet.FileDataTable>(FileGetData(dataId), "FileData");
         }
 
         /// <summary>
