@@ -571,7 +571,6 @@ namespace Bravevia {
             }
             // The tree is rebuilt from the database because Import adds no nodes to the tree
             // itself.
-            userDataSet.Merge(dataAccess.GetFolders(Guid.Empty, keyName));
             LoadFolders();
         }
 
