@@ -84,7 +84,6 @@ namespace Bravevia {
                     dataAccess = new DataAccess(key, vector, connectionString);
 
                     userDataSet.Merge(dataAccess.GetUserData(Guid.Empty, keyName, 0));
-                    userDataSet.Merge(dataAccess.GetTemplates());
                     LoadFolders();
 
                     // Setting SelectedNode from code does not load records (see the selection
