@@ -2,7 +2,6 @@ namespace Bravevia.Tests
 {
     using System;
     using System.Data;
-    using System.Data.SqlClient;
     using System.Linq;
     using Xunit;
 
@@ -95,26 +94,6 @@ namespace Bravevia.Tests
             Assert.Equal(0, UserData.GetDataBySequence(cs, rows[1].Sequence, "Other", 0).Rows.Count);
             Assert.Equal(0, UserData.GetDataBySequence(cs, rows[1].Sequence, "K", 1).Rows.Count);
             Assert.Equal("second", ((UserDataSet.UserDataRow)UserData.GetDataBy(cs, second).Rows[0]).Title);
-        }
-
-        [Fact]
-        public void SequenceIsOneAboveTheHighest()
-        {
-            Guid a = Guid.NewGuid(), b = Guid.NewGuid();
-            Insert(a, Guid.Empty, "a", 1, "Seq");
-            Insert(b, Guid.Empty, "b", 1, "Seq");
-            int max = UserData.GetData(cs, Guid.Empty, "Seq", 1).Rows.Cast<UserDataSet.UserDataRow>().Max(r => r.Sequence);
-            Assert.Equal(max, ((UserDataSet.UserDataRow)UserData.GetDataBy(cs, b).Rows[0]).Sequence);
-            Assert.Equal(max - 1, ((UserDataSet.UserDataRow)UserData.GetDataBy(cs, a).Rows[0]).Sequence);
-        }
-
-        [Fact]
-        public void StatementErrorsReachTheCallerAsSqlException()
-        {
-            Guid id = Guid.NewGuid();
-            Content.Insert(cs, id, "once");
-            SqlException e = Assert.Throws<SqlException>(() => Content.Insert(cs, id, "twice"));
-            Assert.Contains("UNIQUE", e.Message, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

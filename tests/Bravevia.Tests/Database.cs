@@ -33,6 +33,18 @@ namespace Bravevia.Tests
         public string File { get; private set; }
 
         /// <summary>
+        /// A folder standing for the USB key drive, with a key of this name for the test key.
+        /// </summary>
+        public static string KeyDrive(string keyName)
+        {
+            string keyDrive = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(keyDrive);
+            System.IO.File.WriteAllLines(Path.Combine(keyDrive, "Bravevia.key"),
+                new[] { keyName, "Tester", Convert.ToBase64String(Key), Convert.ToBase64String(Vector) });
+            return keyDrive;
+        }
+
+        /// <summary>
         /// A value as the database file holds it, read past the stand-in.
         /// </summary>
         public string Raw(string sql)

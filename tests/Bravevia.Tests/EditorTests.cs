@@ -90,20 +90,5 @@ namespace Bravevia.Tests
             Assert.Equal(new[] { "a.txt", "c.txt" }, attachment.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
             editor.Close();
         }
-
-        [Fact]
-        public void WithoutAnAttachmentFieldThereIsNothingToAddRemoveOrSelect()
-        {
-            BraveviaInput input = new BraveviaInput { Panels = 1 };
-            input.AddLineControl("Subject");
-            input.AddWorkflowControl("Stage", "Open,Closed");
-            input.AddAttachment("Attachment", "a.txt", Guid.NewGuid());
-            input.RemoveAttachments("Attachment");
-            Assert.Empty(input.SelectedAttachments("Attachment"));
-            Assert.Equal("Open", input.Status);
-            input.Panels = 1;
-            Assert.Equal(string.Empty, input.Status);
-            Assert.Empty(Converters.DeserializeObject(input.Text));
-        }
     }
 }

@@ -9,14 +9,14 @@ namespace Bravevia.Tests
     /// <summary>
     /// The Template Editor's definitions, as New Record offers them and the editor reads them.
     /// </summary>
-    public class TemplateTests : IClassFixture<Database>
+    public class TemplateTests
     {
         private readonly DataAccess dataAccess;
         private readonly Database database;
 
-        public TemplateTests(Database database)
+        public TemplateTests()
         {
-            this.database = database;
+            database = new Database();
             dataAccess = new DataAccess(Database.Key, Database.Vector, database.ConnectionString);
         }
 
@@ -49,6 +49,22 @@ namespace Bravevia.Tests
             Database.Field<ListBox>(form, "templateList").SelectedIndex = 0;
             Database.Call(form, "DeleteClick", new object(), EventArgs.Empty);
             Assert.Empty(dataAccess.GetTemplates());
+        }
+
+        [Fact]
+        public void NewRecordOpensAnEditorDrawnFromTheChosenTemplate()
+        {
+            dataAccess.InsertTemplate(Guid.NewGuid(), "Letter", Converters.SerializeObject(new NameValueCollection { { "Letter", "" }, { "Recipient", "Line" } }));
+            dataAccess.InsertTemplate(Guid.NewGuid(), "Receipt", Converters.SerializeObject(new NameValueCollection { { "Receipt", "" }, { "Amount", "Number" } }));
+            NewRecord newRecord = new NewRecord("K", Database.Vector, Database.Key, database.ConnectionString, "me", Guid.Empty, dataAccess.GetTemplates(), () => { });
+            newRecord.Show();
+            ListBox list = Database.Field<ListBox>(newRecord, "templateList");
+            list.SelectedIndex = list.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Receipt");
+            Database.Call(newRecord, "OkClick", new object(), EventArgs.Empty);
+
+            KryptoformEditor editor = Application.OpenForms.OfType<KryptoformEditor>().Single(f => f.Text == "Receipt");
+            Assert.Single(editor.Controls.Find("Amount", true));
+            editor.Close();
         }
     }
 }

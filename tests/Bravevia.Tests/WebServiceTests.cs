@@ -7,6 +7,8 @@ namespace Bravevia.Tests
     using System.Net;
     using System.Net.Sockets;
     using System.Threading;
+    using System.Windows.Forms;
+    using Bravevia.Properties;
     using Xunit;
 
     /// <summary>
@@ -18,6 +20,7 @@ namespace Bravevia.Tests
         private readonly Database database;
         private readonly Process host;
         private readonly DataAccess dataAccess;
+        private readonly string address;
 
         public WebServiceTests(Database database)
         {
@@ -34,7 +37,8 @@ namespace Bravevia.Tests
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(here, "AspNetHost.exe") + "\" " + port + " \"" + site + "\"") { UseShellExecute = false });
-            string url = "http://127.0.0.1:" + port + "/Bravevia.asmx";
+            address = "http://127.0.0.1:" + port;
+            string url = address + "/Bravevia.asmx";
             for (int i = 0; i < 100; i++)
             {
                 try
@@ -80,6 +84,20 @@ namespace Bravevia.Tests
             Assert.Equal(2, dataAccess.GetUserData(other, "W", 0).Rows.Count);
             dataAccess.DeleteUserData(id);
             Assert.Equal("Web title", dataAccess.GetUserData(other, "W", 0).Single().Title);
+        }
+
+        [Fact]
+        public void TheMainWindowStartedOnTheServiceListsItsFoldersAndRecords()
+        {
+            dataAccess.InsertFolder(Guid.NewGuid(), Guid.Empty, "Served", Guid.Empty, "Web");
+            dataAccess.InsertUserData(Guid.NewGuid(), "t", Guid.Empty, "served record", "me", DateTime.Now, "me", DateTime.Now, 0, "Web", "T", "");
+            Settings.Default["KeyDrive"] = Database.KeyDrive("Web");
+            using (MainForm form = new MainForm(address))
+            {
+                form.Show();
+                Assert.Equal(new[] { "Served" }, Database.Field<TreeView>(form, "folderTree").TopNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("served record", Database.Field<DataGridView>(form, "recordList").Rows[0].Cells[3].Value);
+            }
         }
     }
 }
