@@ -45,7 +45,7 @@ namespace Bravevia.Tests
             Guid folder = Guid.NewGuid();
             bool refreshed = false;
             KryptoformEditor editor = Open(Guid.Empty, template, folder, () => refreshed = true);
-            Database.Field<TextBox>(editor, "titleTextBox").Text = "Task one";
+            Database.Field<TextBox>(editor, "titleTextBox").Text = "Tâche one";
             FieldOf(editor, "Notes").Text = "notes\r\nmore";
             FieldOf(editor, "Summary").Text = "summary";
             FieldOf(editor, "Subject").Text = "subject";
@@ -57,11 +57,11 @@ namespace Bravevia.Tests
 
             Assert.True(refreshed);
             UserDataSet.UserDataRow row = dataAccess.GetUserData(folder, "K", 0).Single();
-            Assert.Equal(new object[] { "Task one", "Task", "Done" }, new object[] { row.Title, row.TemplateName, row.Status });
+            Assert.Equal(new object[] { "Tâche one", "Task", "Done" }, new object[] { row.Title, row.TemplateName, row.Status });
 
             KryptoformEditor reopened = Open(row.DataId, string.Empty, folder, () => { });
             Assert.Equal("Task", reopened.Text);
-            Assert.Equal("Task one", Database.Field<TextBox>(reopened, "titleTextBox").Text);
+            Assert.Equal("Tâche one", Database.Field<TextBox>(reopened, "titleTextBox").Text);
             Assert.Equal(
                 new[] { "notes\r\nmore", "summary", "subject", "12", "Green", "Done" },
                 new[] { "Notes", "Summary", "Subject", "Amount", "Colour", "Stage" }.Select(n => FieldOf(reopened, n).Text));
@@ -87,6 +87,8 @@ namespace Bravevia.Tests
             Database.Call(editor, "RemoveFile", new object(), EventArgs.Empty);
             Assert.Equal(new[] { "a.txt", "c.txt" }, attachment.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
             Database.Call(editor, "GetFiles");
+            Assert.Equal(new[] { "a.txt", "c.txt" }, attachment.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+            attachment.Text = attachment.Text;
             Assert.Equal(new[] { "a.txt", "c.txt" }, attachment.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
             editor.Close();
         }

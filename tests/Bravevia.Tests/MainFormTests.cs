@@ -108,6 +108,22 @@ namespace Bravevia.Tests
             editor.Close();
         }
 
+        [Fact]
+        public void WithAKeyThatDoesNotEnableBraveviaFindAndRefreshDoNothing()
+        {
+            string keyDrive = Database.KeyDrive("Main");
+            System.IO.File.WriteAllLines(Path.Combine(keyDrive, "Bravevia.key"), new[] { "Main", "Tester", "AAAA", "AAAA" });
+            Settings.Default["KeyDrive"] = keyDrive;
+            using (MainForm disabled = new MainForm(string.Empty))
+            {
+                disabled.Show();
+                Database.Field<ToolStripTextBox>(disabled, "FindTextBox").Text = "1";
+                Database.Call(disabled, "FindRecord", new object(), EventArgs.Empty);
+                Database.Call(disabled, "ClickRefresh", new object(), EventArgs.Empty);
+                Assert.Empty(Database.Field<TreeView>(disabled, "folderTree").Nodes);
+            }
+        }
+
         private TreeNode[] Children(TreeNode node)
         {
             return node.Nodes.Cast<TreeNode>().ToArray();

@@ -16,7 +16,7 @@ namespace Bravevia
         public static  string Encrypt(byte[] key, byte[] vector, string message)
         {
 
-            ASCIIEncoding encoder = new ASCIIEncoding();
+            UTF8Encoding encoder = new UTF8Encoding();
             Rijndael rijAlg = Rijndael.Create();
 
             // Create a Rijndael key.
@@ -128,7 +128,7 @@ namespace Bravevia
             }
             byte[] encryptedBytes = Convert.FromBase64String(encryptedMessage);
 
-            ASCIIEncoding encoder = new ASCIIEncoding();
+            UTF8Encoding encoder = new UTF8Encoding();
 
             Rijndael rijAlg = Rijndael.Create();
 
@@ -146,12 +146,17 @@ namespace Bravevia
                 {
                     byte[] decryptedBytes = new byte[encryptedBytes.Length];
 
-                    csDecrypt.Read(decryptedBytes, 0, decryptedBytes.Length);
+                    // Read may return fewer bytes than asked for, so it is called until the end.
+                    int offset = 0, count;
+                    while ((count = csDecrypt.Read(decryptedBytes, offset, decryptedBytes.Length - offset)) > 0)
+                    {
+                        offset += count;
+                    }
 
                     string plainText = encoder.GetString( decryptedBytes);
 
-                    plainText = plainText.Replace('\0', ' ');
-                    plainText = plainText.Trim();
+                    // Only the zero bytes that pad the last block are removed.
+                    plainText = plainText.TrimEnd('\0');
                     csDecrypt.Dispose();
                     return plainText;
 
@@ -183,7 +188,11 @@ namespace Bravevia
                 {
                     byte[] decryptedBytes = new byte[encryptedMessage.Length];
 
-                    csDecrypt.Read(decryptedBytes, 0, decryptedBytes.Length);
+                    int offset = 0, count;
+                    while ((count = csDecrypt.Read(decryptedBytes, offset, decryptedBytes.Length - offset)) > 0)
+                    {
+                        offset += count;
+                    }
 
 
                     csDecrypt.Dispose();

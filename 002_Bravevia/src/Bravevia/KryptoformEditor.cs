@@ -330,21 +330,23 @@ namespace Bravevia
         /// <param name="e"></param>
         private void AttachFileClick(object sender, EventArgs e)
         {
-            OpenFileDialog fileDialog = new OpenFileDialog();
-            fileDialog.Title = "Select files to protect with BraveVia.";     
-
-            if (fileDialog.ShowDialog() != DialogResult.Cancel)
+            using (OpenFileDialog fileDialog = new OpenFileDialog())
             {
-                string filePath = fileDialog.FileName;
-                // The file is stored under its name only, without its directory, so two
-                // attachments from different folders can share a name.
-                byte[] fileBytes = Converters.ReadFile(filePath);
-                FileInfo fileInfo = new FileInfo(filePath);
+                fileDialog.Title = "Select files to protect with BraveVia.";     
 
-                this.dataAccess.InsertFile(this.dataId, fileInfo.Name, fileBytes);
-                // The list is rebuilt from the store so that the new attachment appears with the
-                // id the store assigned.
-                this.GetFiles();
+                if (fileDialog.ShowDialog() != DialogResult.Cancel)
+                {
+                    string filePath = fileDialog.FileName;
+                    // The file is stored under its name only, without its directory, so two
+                    // attachments from different folders can share a name.
+                    byte[] fileBytes = Converters.ReadFile(filePath);
+                    FileInfo fileInfo = new FileInfo(filePath);
+
+                    this.dataAccess.InsertFile(this.dataId, fileInfo.Name, fileBytes);
+                    // The list is rebuilt from the store so that the new attachment appears with the
+                    // id the store assigned.
+                    this.GetFiles();
+                }
             }
         }
 
@@ -497,8 +499,10 @@ namespace Bravevia
         /// </summary>
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Bravevia.AboutBox1 New = new Bravevia.AboutBox1();
-            New.ShowDialog();
+            using (Bravevia.AboutBox1 New = new Bravevia.AboutBox1())
+            {
+                New.ShowDialog();
+            }
         }
 
 

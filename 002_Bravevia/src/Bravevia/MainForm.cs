@@ -361,6 +361,7 @@ namespace Bravevia {
         /// </summary>
         private void RenameNodeClick(object sender, EventArgs e) {
             if (!braveviaEnabled) return;
+            if (folderTree.SelectedNode == null) return;
             if (folderTree.SelectedNode == folderTree.TopNode) return;
             folderTree.SelectedNode.BeginEdit();
         }
@@ -385,15 +386,16 @@ namespace Bravevia {
             if (!braveviaEnabled) return;
 
             Cursor = Cursors.WaitCursor;
-            OpenFileDialog openFileDialog = new OpenFileDialog { Multiselect = true };
-            openFileDialog.Title = "Select files to protect using Bravevia";
+            using (OpenFileDialog openFileDialog = new OpenFileDialog { Multiselect = true }) {
+                openFileDialog.Title = "Select files to protect using Bravevia";
 
-            if (openFileDialog.ShowDialog() != DialogResult.Cancel) {
-                foreach (string fileName in openFileDialog.FileNames) {
-                    Guid parentDirectoryId = folderId;
-                    ProtectFile(fileName, parentDirectoryId);
+                if (openFileDialog.ShowDialog() != DialogResult.Cancel) {
+                    foreach (string fileName in openFileDialog.FileNames) {
+                        Guid parentDirectoryId = folderId;
+                        ProtectFile(fileName, parentDirectoryId);
+                    }
+                    LoadUserData(keyName, folderId);
                 }
-                LoadUserData(keyName, folderId);
             }
             dbNameStatusLabel.Text = string.Empty;
             Cursor = Cursors.Default;
@@ -555,18 +557,21 @@ namespace Bravevia {
         /// About...
         /// </summary>
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e) {
-            AboutBox1 aboutBox = new AboutBox1();
-            aboutBox.ShowDialog();
+            using (AboutBox1 aboutBox = new AboutBox1()) {
+                aboutBox.ShowDialog();
+            }
         }
 
         /// <summary>
         /// Import a folder with all its files into the current folder
         /// </summary>
         private void ProtectFolder(object sender, EventArgs e) {
-            FolderBrowserDialog fbd = new FolderBrowserDialog { Description = "Select folder to import into Bravevia." };
-            if (fbd.ShowDialog() == DialogResult.OK) {
-                Guid parentFolderId = folderId;
-                Import(fbd.SelectedPath, parentFolderId);
+            if (!braveviaEnabled) return;
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog { Description = "Select folder to import into Bravevia." }) {
+                if (fbd.ShowDialog() == DialogResult.OK) {
+                    Guid parentFolderId = folderId;
+                    Import(fbd.SelectedPath, parentFolderId);
+                }
             }
             // The tree is rebuilt from the database because Import adds no nodes to the tree
             // itself.
@@ -599,6 +604,8 @@ namespace Bravevia {
         private void DeleteFolder(object sender, EventArgs e) {
             // Has to be an empty folder
             if (folderTree.SelectedNode == null) return;
+            // The root has no database row and stays in the tree.
+            if (folderTree.SelectedNode == folderTree.TopNode) return;
             // Only a folder with no subfolders and no listed records is deleted. The record check
             // reads the grid, which holds the records of folderId, the folder the user selected
             // last.
@@ -609,6 +616,7 @@ namespace Bravevia {
         }
 
         private void FindRecord(object sender, EventArgs e) {
+            if (!braveviaEnabled) return;
             if (FindTextBox.Text.Length == 0) return;
             // Sequence numbers are shown padded to four digits, so "7" and "0007" find the same
             // record. Every record with that number for this key opens in its own editor window.
@@ -645,12 +653,14 @@ namespace Bravevia {
         }
 
         private void ClickRefresh(object sender, EventArgs e) {
+            if (!braveviaEnabled) return;
             LoadUserData(keyName, folderId);
         }
 
         private void templateEditorToolStripMenuItem_Click(object sender, EventArgs e) {
-            TemplateForm form = new TemplateForm(key, vector, connectionString);
-            form.ShowDialog();
+            using (TemplateForm form = new TemplateForm(key, vector, connectionString)) {
+                form.ShowDialog();
+            }
             if (braveviaEnabled) LoadTemplates();
         }
 

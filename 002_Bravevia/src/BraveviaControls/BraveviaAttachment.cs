@@ -50,10 +50,13 @@ namespace BraveviaControls
             nameValues = Bravevia.Converters.DeserializeObject(serializedValues);
             ListViewItem tmpItem;
 
+            // The list holds only the assigned attachments, with the same icon as Add gives.
+            this.listView1.Items.Clear();
             for (int i = 0; i < nameValues.Count; i++)
             {
                 tmpItem = this.listView1.Items.Add(nameValues.Get(i));
                 tmpItem.Tag = new Guid(nameValues.GetKey(i));
+                tmpItem.ImageIndex = 0;
             }
         }
 
