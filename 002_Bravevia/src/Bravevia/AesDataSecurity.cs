@@ -130,10 +130,41 @@ namespace Bravevia
 
             UTF8Encoding encoder = new UTF8Encoding();
 
-            string plainText = encoder.GetString(DecryptBinaryData(key, vector, encryptedBytes));
+            Rijndael rijAlg = Rijndael.Create();
 
-            // Only the zero bytes that pad the last block are removed.
-            return plainText.TrimEnd('\0');
+            // Create a Rijndael key.
+            rijAlg.KeySize = 256;
+            rijAlg.Padding = PaddingMode.Zeros;
+
+            // Create a decrytor to perform the stream transform.
+            ICryptoTransform decryptor = rijAlg.CreateDecryptor(key, vector);
+
+            // Create the streams used for decryption.                
+            using (MemoryStream msDecrypt = new MemoryStream(encryptedBytes))
+            {
+                using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
+                {
+                    byte[] decryptedBytes = new byte[encryptedBytes.Length];
+
+                    // Read may return fewer bytes than asked for, so it is called until the end.
+                    int offset = 0, count;
+                    while ((count = csDecrypt.Read(decryptedBytes, offset, decryptedBytes.Length - offset)) > 0)
+                    {
+                        offset += count;
+                    }
+
+                    string plainText = encoder.GetString( decryptedBytes);
+
+                    // Only the zero bytes that pad the last block are removed.
+                    plainText = plainText.TrimEnd('\0');
+                    csDecrypt.Dispose();
+                    return plainText;
+
+                } // End using CryptoStream
+
+
+            } // End Using memory stream.
+
         }
 
         public static byte[] DecryptBinaryData(byte[] key, byte[] vector, byte[] encryptedMessage)
@@ -157,7 +188,6 @@ namespace Bravevia
                 {
                     byte[] decryptedBytes = new byte[encryptedMessage.Length];
 
-                    // Read may return fewer bytes than asked for, so it is called until the end.
                     int offset = 0, count;
                     while ((count = csDecrypt.Read(decryptedBytes, offset, decryptedBytes.Length - offset)) > 0)
                     {
