@@ -7,7 +7,7 @@ if [ -z "$DISPLAY" ]; then
     exec xvfb-run -a bash "$0" "$@"
 fi
 root=$(cd "$(dirname "$0")/.." && pwd)
-bin=$root/002_Bravevia/bin/Debug/net48
+bin=$root/Bravevia/bin/Debug/net48
 data=${BRAVEVIA_DATA:-$HOME/.bravevia}
 mkdir -p "$data"
 if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
