@@ -7,35 +7,35 @@ namespace Bravevia
     {
         public static DataTable GetData(string connectionString, Guid dataId)
         {
-            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            using (DataSetTableAdapters.ContentTableAdapter ad = new DataSetTableAdapters.ContentTableAdapter())
             {
                 // The adapter's default connection string is replaced on every call, so each
                 // operation runs against the database the caller names.
-                that.Connection.ConnectionString = connectionString;
+                ad.Connection.ConnectionString = connectionString;
 
-                return that.GetData(dataId);
+                return ad.GetData(dataId);
             }
         }
 
         public static void Insert(string connectionString, Guid dataId, string data)
         {
-            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            using (DataSetTableAdapters.ContentTableAdapter ad = new DataSetTableAdapters.ContentTableAdapter())
             {
-                that.Connection.ConnectionString = connectionString;
+                ad.Connection.ConnectionString = connectionString;
 
-                that.Insert(dataId, data);
+                ad.Insert(dataId, data);
             }
         }
 
         public static void Update(string connectionString, Guid dataId, string data)
         {
-            using (DataSetTableAdapters.ContentTableAdapter that = new DataSetTableAdapters.ContentTableAdapter())
+            using (DataSetTableAdapters.ContentTableAdapter ad = new DataSetTableAdapters.ContentTableAdapter())
             {
-                that.Connection.ConnectionString = connectionString;
+                ad.Connection.ConnectionString = connectionString;
 
                 // Update takes the content first and the id second, the reverse of Insert's
                 // argument order.
-                that.Update(data, dataId);
+                ad.Update(data, dataId);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace Bravevia
         /// <summary>
         /// Encrypts some content of a byte array.
         /// </summary>
-        public static byte[] EncryptBinayData(byte[] key, byte[] vector, byte[] message)
+        public static byte[] EncryptBinaryData(byte[] key, byte[] vector, byte[] message)
         {
             ASCIIEncoding encoder = new ASCIIEncoding();
             Rijndael rijAlg = Rijndael.Create();
@@ -89,7 +89,7 @@ namespace Bravevia
             byte[] data = Converters.ReadBinaryFile(filePath);
             byte[] encryptedByte = null;
 
-            encryptedByte = AesDataSecurity.EncryptBinayData(key, vector, data);
+            encryptedByte = AesDataSecurity.EncryptBinaryData(key, vector, data);
 
             // Write the encrypted data to a file.
 

@@ -499,9 +499,9 @@ namespace Bravevia
         /// </summary>
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (Bravevia.AboutBox1 New = new Bravevia.AboutBox1())
+            using (AboutBox1 aboutBox = new AboutBox1())
             {
-                New.ShowDialog();
+                aboutBox.ShowDialog();
             }
         }
 

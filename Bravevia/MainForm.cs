@@ -544,9 +544,9 @@ namespace Bravevia {
         } // PasteClick()
 
         /// <summary>
-        /// Select all items in the listView
+        /// Select all records in the record list
         /// </summary>
-        private void listView1_SelectedIndexChanged(object sender, EventArgs e) {
+        private void SelectAllClick(object sender, EventArgs e) {
             // Bound to the Select All menu item; marks every row as selected.
             foreach (DataGridViewRow row in recordList.Rows) {
                 row.Selected = true;
@@ -1288,7 +1288,7 @@ namespace Bravevia {
             selectAll.Name = "selectAll";
             selectAll.Size = new Size(153, 22);
             selectAll.Text = "Select All";
-            selectAll.Click += listView1_SelectedIndexChanged;
+            selectAll.Click += SelectAllClick;
             // 
             // toolStrip3
             // 

@@ -212,7 +212,7 @@ namespace Bravevia.Tests
             ShowFolder(tree.TopNode);
             DataGridView list = Database.Field<DataGridView>(form, "recordList");
             list.ClearSelection();
-            Database.Call(form, "listView1_SelectedIndexChanged", new object(), EventArgs.Empty);
+            Database.Call(form, "SelectAllClick", new object(), EventArgs.Empty);
             Assert.Equal(2, list.SelectedRows.Count);
 
             dataAccess.InsertUserData(Guid.NewGuid(), "t", Guid.Empty, "three", "me", DateTime.Now, "me", DateTime.Now, 0, "Main", "T", "");
