@@ -51,7 +51,6 @@ namespace Bravevia
         /// </summary>
         public static byte[] EncryptBinaryData(byte[] key, byte[] vector, byte[] message)
         {
-            ASCIIEncoding encoder = new ASCIIEncoding();
             Rijndael rijAlg = Rijndael.Create();
             
             // Create a Rijndael key.
@@ -84,19 +83,15 @@ namespace Bravevia
                 throw new ArgumentNullException("filePath");
             }
 
-            ASCIIEncoding encoder = new ASCIIEncoding();
-
             byte[] data = Converters.ReadBinaryFile(filePath);
-            byte[] encryptedByte = null;
-
-            encryptedByte = AesDataSecurity.EncryptBinaryData(key, vector, data);
+            byte[] encryptedByte = AesDataSecurity.EncryptBinaryData(key, vector, data);
 
             // Write the encrypted data to a file.
 
             Converters.WriteEncryptedFile(filePath + ".kfa", encryptedByte, data.Length);
 
 
-            return filePath + ".kfa"; ;
+            return filePath + ".kfa";
 
         }
 
@@ -107,7 +102,6 @@ namespace Bravevia
             }
 
             int sourceLength = 0;
-            ASCIIEncoding encoder = new ASCIIEncoding();
 
             byte[] dataEncrypted = Converters.ReadEncryptedFile(filePath, out sourceLength);
           
@@ -169,8 +163,6 @@ namespace Bravevia
 
         public static byte[] DecryptBinaryData(byte[] key, byte[] vector, byte[] encryptedMessage)
         {
-            ASCIIEncoding encoder = new ASCIIEncoding();
-
             Rijndael rijAlg = Rijndael.Create();
 
             // Create a Rijndael key.

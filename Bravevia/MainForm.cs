@@ -138,9 +138,8 @@ namespace Bravevia {
             if (folderTree.SelectedNode == null) return;
             // The new folder goes under folderId, the folder the user last selected, while its
             // node goes under the selected tree node.
-            Guid parentId     = folderId;
             string folderName = GetFolderName(folderTree.SelectedNode);
-            Guid newId        = AddFolder(folderName, parentId);
+            Guid newId        = AddFolder(folderName, folderId);
 
             TreeNode folderNode = folderTree.SelectedNode.Nodes.Add(folderName);
             folderNode.Tag      = newId;
@@ -153,8 +152,7 @@ namespace Bravevia {
         /// <param name="parentFolderId">Parent Folder ID</param>
         /// <returns>Folder ID</returns>
         private Guid AddFolder(string folderName, Guid parentFolderId) {
-            Guid folderId;
-            folderId = Guid.NewGuid();
+            Guid folderId = Guid.NewGuid();
             dataAccess.InsertFolder(folderId, parentFolderId, folderName, Guid.Empty, keyName);
             return folderId;
         }
@@ -219,7 +217,7 @@ namespace Bravevia {
             // Each selected record opens in its own non-modal editor window.
             foreach (DataGridViewRow row in recordList.SelectedRows) {
                 Guid id = new Guid(row.Tag.ToString());
-                id = OpenRecord(id);
+                OpenRecord(id);
             }
         } // OpenClick()
 
@@ -391,8 +389,7 @@ namespace Bravevia {
 
                 if (openFileDialog.ShowDialog() != DialogResult.Cancel) {
                     foreach (string fileName in openFileDialog.FileNames) {
-                        Guid parentDirectoryId = folderId;
-                        ProtectFile(fileName, parentDirectoryId);
+                        ProtectFile(fileName, folderId);
                     }
                     LoadUserData(keyName, folderId);
                 }
@@ -569,8 +566,7 @@ namespace Bravevia {
             if (!braveviaEnabled) return;
             using (FolderBrowserDialog fbd = new FolderBrowserDialog { Description = "Select folder to import into Bravevia." }) {
                 if (fbd.ShowDialog() == DialogResult.OK) {
-                    Guid parentFolderId = folderId;
-                    Import(fbd.SelectedPath, parentFolderId);
+                    Import(fbd.SelectedPath, folderId);
                 }
             }
             // The tree is rebuilt from the database because Import adds no nodes to the tree

@@ -31,23 +31,19 @@ namespace BraveviaControls
 
         private string GetValues()
         {
-            System.Collections.Specialized.NameValueCollection nameValues = new NameValueCollection();
-            string serializedValues;
+            NameValueCollection nameValues = new NameValueCollection();
 
             foreach (ListViewItem item in listView1.Items)
             {
                 nameValues.Add(item.Tag.ToString(), item.Text);
             }
 
-            serializedValues = Bravevia.Converters.SerializeObject(nameValues);
-
-            return serializedValues;
+            return Bravevia.Converters.SerializeObject(nameValues);
         }
 
         private void SetValue(string serializedValues)
         {
-            System.Collections.Specialized.NameValueCollection nameValues = new NameValueCollection();
-            nameValues = Bravevia.Converters.DeserializeObject(serializedValues);
+            NameValueCollection nameValues = Bravevia.Converters.DeserializeObject(serializedValues);
             ListViewItem tmpItem;
 
             // The list holds only the assigned attachments, with the same icon as Add gives.
