@@ -11,7 +11,7 @@ namespace Bravevia
     [WebServiceBinding(Name = "BraveviaServiceSoap", Namespace = Ns)]
     public class BraveviaServiceClient : SoapHttpClientProtocol
     {
-        private const string Ns = "http://bravevia/";
+        private const string Ns = BraveviaService.Namespace;
 
         [SoapDocumentMethod(Ns + "UserDataGetData")]
         public DataTable UserDataGetData(Guid folderId, string keyCode, int archive)
