@@ -225,11 +225,9 @@ namespace Bravevia {
         /// Open record for editing
         /// </summary>
         /// <param name="id">User data ID</param>
-        /// <returns>User data ID</returns>
-        private Guid OpenRecord(Guid id) {
+        private void OpenRecord(Guid id) {
             KryptoformEditor kryptoForm = new KryptoformEditor(id, keyName, vector, key, connectionString, string.Empty, userName, folderId, refreshRecordList);
             kryptoForm.Show();
-            return id;
         }
 
         /// <summary>
