@@ -441,6 +441,7 @@ namespace Bravevia {
                 keyName,
                 "Blank Record",
                 string.Empty);
+            dataAccess.InsertContent(id, string.Empty);
             dataAccess.InsertFile(id, f.Name, buffer);
 
             return f;

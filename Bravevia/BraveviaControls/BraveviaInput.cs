@@ -181,11 +181,15 @@ namespace BraveviaControls
             this.LayoutPanels();
         }
 
+        /// <summary>
+        /// The record's attachment field, whatever the template names it: the editor asks for it
+        /// by its field type, "Attachment".
+        /// </summary>
         private BraveviaAttachment Attachment(string field)
         {
             foreach (KeyValuePair<string, Control> pair in this.fields)
             {
-                if (pair.Key == field && pair.Value is BraveviaAttachment) return (BraveviaAttachment)pair.Value;
+                if (pair.Value is BraveviaAttachment) return (BraveviaAttachment)pair.Value;
             }
             return null;
         }

@@ -73,7 +73,7 @@ namespace Bravevia.Tests
         [Fact]
         public void DeletingOneAttachmentKeepsTheOthersListed()
         {
-            string template = Converters.SerializeObject(new NameValueCollection { { "Blank Record", "" }, { "Content", "Fill Box" }, { "Attachment", "Attachment" } });
+            string template = Converters.SerializeObject(new NameValueCollection { { "Blank Record", "" }, { "Content", "Fill Box" }, { "Files", "Attachment" } });
             Guid id = Guid.NewGuid();
             dataAccess.InsertUserData(id, template, Guid.Empty, "files", "me", DateTime.Now, "me", DateTime.Now, 0, "K", "Blank Record", "");
             foreach (string name in new[] { "a.txt", "b.txt", "c.txt" })
@@ -81,7 +81,7 @@ namespace Bravevia.Tests
                 dataAccess.InsertFile(id, name, new byte[] { 1 });
             }
             KryptoformEditor editor = Open(id, string.Empty, Guid.Empty, () => { });
-            BraveviaAttachment attachment = (BraveviaAttachment)FieldOf(editor, "Attachment");
+            BraveviaAttachment attachment = (BraveviaAttachment)FieldOf(editor, "Files");
             attachment.Items.Cast<ListViewItem>().Single(i => i.Text == "b.txt").Selected = true;
 
             Database.Call(editor, "RemoveFile", new object(), EventArgs.Empty);

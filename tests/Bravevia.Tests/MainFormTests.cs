@@ -183,6 +183,14 @@ namespace Bravevia.Tests
             UserDataSet.UserDataRow row = dataAccess.GetUserData(Guid.Empty, "Main", 0).Single();
             Assert.Equal(new[] { Path.GetFileName(path), "Blank Record" }, new[] { row.Title, row.TemplateName });
             Assert.Equal(new byte[] { 7, 0, 255, 0, 0 }, Convert.FromBase64String(dataAccess.GetFiles(row.DataId).Single().FileData));
+
+            ShowFolder(tree.TopNode);
+            Database.Field<DataGridView>(form, "recordList").Rows[0].Selected = true;
+            Database.Call(form, "OpenClick", new object(), EventArgs.Empty);
+            KryptoformEditor editor = Application.OpenForms.OfType<KryptoformEditor>().Single(f => f.Text == "Blank Record");
+            editor.Controls.Find("Content", true).Single().Text = "typed into content";
+            Database.Call(editor, "SaveClick", new object(), EventArgs.Empty);
+            Assert.Equal("typed into content", Converters.DeserializeObject(dataAccess.GetContent(row.DataId).Single().ContentData)["Content"]);
         }
 
         [Fact]
