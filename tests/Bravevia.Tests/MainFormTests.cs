@@ -191,6 +191,7 @@ namespace Bravevia.Tests
             editor.Controls.Find("Content", true).Single().Text = "typed into content";
             Database.Call(editor, "SaveClick", new object(), EventArgs.Empty);
             Assert.Equal("typed into content", Converters.DeserializeObject(dataAccess.GetContent(row.DataId).Single().ContentData)["Content"]);
+            editor.Close();
         }
 
         [Fact]
